@@ -560,6 +560,7 @@ namespace Illusion
             // in place.
             if (sel != null)
             {
+                string old = mt[0].FullName;                            // PREVIOUS SPRITE, RELOADED IF THE NEW ONE FAILS
 
                 // Only the sprite's texture name is freed; the background in slot 1 keeps its
                 // name.
@@ -579,6 +580,14 @@ namespace Illusion
                 {
                     // Draws at once so the new sprite shows even while the animation is stopped.
                     RenderOpenGL(hGLcontrol);
+                }
+                else
+                {
+                    // The previous sprite's texture is already freed: load it again and tell the user.
+                    mt[0].FullName = tarray[0].FullName = old;                          // BACK TO THE PREVIOUS SPRITE
+                    GI.CreateMutiple32BitGLtextures(ref tarray, mt.Length);
+                    RenderOpenGL(hGLcontrol);
+                    MessageBox.Show(this, "Cannot load " + sel, "Change SPRITE", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }

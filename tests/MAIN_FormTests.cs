@@ -84,10 +84,12 @@ namespace Illusion.Tests
         }
 
         /// <summary>
-        /// SHOW THE FILE DIALOG THROUGH BTN_Select AND ANSWER IT: TYPE THE NAME AND PRESS OPEN, OR CANCEL WHEN NULL
+        /// SHOW THE FILE DIALOG THROUGH BTN_Select AND ANSWER IT: TYPE THE NAME AND PRESS OPEN, OR CANCEL WHEN NULL;
+        /// TRUE WHEN AN ERROR BOX FOLLOWED IT (CLOSED HERE)
         /// </summary>
-        private void ChooseSprite(string fileName)
+        private bool ChooseSprite(string fileName)
         {
+            bool answered = false, error = false;
             // MONO'S DIALOG DEADLOCKS WHEN CLOSED WHILE IT STILL MAKES THUMBNAILS OF THE FOLDER'S PICTURES: ANSWER AFTER A SECOND
             using (Timer answer = new Timer { Interval = 1000 })
             {
@@ -95,7 +97,13 @@ namespace Illusion.Tests
                 {
                     Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Visible);
                     if (dialog == null) return;
-                    answer.Stop();
+                    if (answered)
+                    {
+                        error = true;
+                        dialog.Close();
+                        return;
+                    }
+                    answered = true;
                     if (fileName != null)
                     {
                         All<ComboBox>(dialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
@@ -106,6 +114,7 @@ namespace Illusion.Tests
                 Click("BTN_Select");
             }
             Pump(100);
+            return error;
         }
 
         [Fact]
@@ -173,9 +182,9 @@ namespace Illusion.Tests
         }
 
         [Fact]
-        public void ChangeSprite_OpenShowsTheChosenPng_CancelKeepsIt()
+        public void ChangeSprite_OpenShowsTheChosenPng_CancelOrAFailedLoadKeepsIt()
         {
-            string name = "green_sprite_test.png";
+            string name = "green_sprite_test.png", broken = "broken_sprite_test.png";
             using (Bitmap green = new Bitmap(64, 64, PixelFormat.Format32bppArgb))
             {
                 using (Graphics g = Graphics.FromImage(green)) g.Clear(Color.Lime);
@@ -189,10 +198,15 @@ namespace Illusion.Tests
 
                 ChooseSprite(null);
                 Assert.True(Holds(Frame(), Color.Lime), "sprite kept after Cancel");
+
+                File.WriteAllText(Api.ExePath() + broken, "not a picture");
+                Assert.True(ChooseSprite(broken), "error shown");
+                Assert.True(Holds(Frame(), Color.Lime), "sprite kept after a PNG that does not load");
             }
             finally
             {
                 File.Delete(Api.ExePath() + name);
+                File.Delete(Api.ExePath() + broken);
             }
         }
     }
